@@ -1153,7 +1153,7 @@ public class GameManager : MonoBehaviour {
 			FlurryAndroid.logEvent("6. Game Scene");
 			FlurryAndroid.onPageView();
 			restartGame(true);
-			if(GameUIManager.nowViewer == GameUIManager.FRONTVIEW.UP){
+			if(GameUIManager.nowViewer == GameUIManager.Viewer.Game){
 				restartGame(true);
 			}else{
 				restartGame(false);

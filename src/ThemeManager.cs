@@ -34,7 +34,7 @@ public class ThemeManager : MonoBehaviour {
     
     //Theme Code
     //0:garden  1:bathroom
-    public enum THEME {ato, nia};   
+    public enum THEME {ato, nia, DARKNESS};   
     THEME nowTheme;
     
     void OnDestroy()
