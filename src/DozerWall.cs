@@ -67,6 +67,7 @@ public class DozerWall : MonoBehaviour {
 	}
 	
 	void closeWall() {
+		stayTime = 0;
 		iTween.MoveBy (gameObject, iTween.Hash ("y", -2.5, "easeType", "linear", "loopType", "none",  "delay", 0,  "time", 3));
 		wallTimer.GetComponent<TweenPosition>().Play(true);
 	}

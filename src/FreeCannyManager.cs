@@ -62,8 +62,12 @@ public class FreeCannyManager : MonoBehaviour {
 	public void closePopup() {
 		GameObject.Find("GUI/GUIFree/Center_Anchor/3popup").GetComponent<TweenPosition>().Play(false);
 		
-		// refresh runs before the coins are added and does not update FacebookTime or twitterTime
-		// itself.
+		// The paid network's time is stamped first, so refresh locks its button for 1.1 days.
+		if (freeFacebookFlag == true) {
+			gameManager.signOnDB.FacebookTime = System.DateTime.Now;
+		} else {
+			gameManager.signOnDB.twitterTime = System.DateTime.Now;
+		}
 		refresh();
 
 		if (freeFacebookFlag == true) {

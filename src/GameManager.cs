@@ -421,8 +421,8 @@ public class GameManager : MonoBehaviour {
 			}
 		}
 		
-		// filesaveCnt is not changed here, so rewards fire only when another object sets it to one
-		// of the listed counts.
+		// Each save is counted, and the listed counts give a reward.
+		filesaveCnt++;
 		rewardTimeBonus();
 	}
 
@@ -826,8 +826,7 @@ public class GameManager : MonoBehaviour {
 				addScore(20);
 			}else if(cCount >= 8){
 				for (int i = 0; i < 2; i ++){
-					int randomCoin = UnityEngine.Random.Range(0, 3);
-					// Random.Range(0, 3) returns 0, 1 or 2, so case 3 is never reached.
+					int randomCoin = UnityEngine.Random.Range(0, 4);
 					switch(randomCoin){
 					case 0:
 						coinFactory.bonusDrop(CoinFactory.SORT.CanimalsCoin, 10, 1, false);	
@@ -1137,18 +1136,16 @@ public class GameManager : MonoBehaviour {
 	}
 	
 	private void OnApplicationPause(bool pause){
-		// Saved data is reloaded on every pause and resume, replacing the in-memory state before
-		// the save below.
-		signOnDB = new SignOnData();
-		gameDB = new GameData(signOnDB.mb_kind);
-		GC.Collect();
-		
 		if(pause){
 			FlurryAndroid.endTimedEvent("Dozer Time");
 			FlurryAndroid.endTimedEvent("Game Time");
 			restartGame(false);
 			saveGameInfo();
 		}else{
+			// Saved data is reloaded on resume.
+			signOnDB = new SignOnData();
+			gameDB = new GameData(signOnDB.mb_kind);
+			GC.Collect();
 			FlurryAndroid.logEvent("Game Time", true);
 			FlurryAndroid.logEvent("6. Game Scene");
 			FlurryAndroid.onPageView();

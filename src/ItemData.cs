@@ -22,7 +22,7 @@ public class ItemData
 	public int[] arr_myBigSilverCoinCount = new int[2];
 	public int[] arr_myBigGoldCoinCount = new int[2];
 	public int[] arr_myExpCoinCount = new int[3];
-	public int[] arr_myGotchaCoinCount = new int[2];
+	public int[] arr_myGotchaCoinCount = new int[3];
 	public int[] arr_myCanimalsCoinCount = new int[2];
 	public int[] arr_myItemCoinCount = new int[10];
 	

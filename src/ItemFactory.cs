@@ -123,10 +123,10 @@ public class ItemFactory : MonoBehaviour
     
     public void createItem(int canimalsIDX, int itemIDX)
     {
-        // Here x runs from -1 to 2, wider than the -1 to 1 that regenItem uses.
+        // Here x runs from -1 to 1, as in regenItem.
         collectionItemList.Add((GameObject)Instantiate
                                     (items[canimalsIDX,itemIDX], 
-                                     new Vector3(Random.Range(-1.0f, 2.0f), 1.8f, Random.Range(-1.1f, -0.6f)), 
+                                     new Vector3(Random.Range(-1.0f, 1.0f), 1.8f, Random.Range(-1.1f, -0.6f)), 
                                      items[canimalsIDX,itemIDX].gameObject.transform.rotation));
                                      
         // The collision sound in CollectionItem plays only after initItem clears its isflag.

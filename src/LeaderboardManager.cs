@@ -262,13 +262,9 @@ public class LeaderboardManager : MonoBehaviour {
 								name_label.text = valarray[1];
 								canny_label.text = valarray[2];
 								
-								// The highlight sprite is only ever turned off here, never back
-								// on, so a row's highlight depends on what that row showed
-								// earlier.
-								if(valarray[0] != gameManager.signOnDB.mb_uid ){
-									UISprite bg = GameObject.Find("GUILeaderboard/Center_Anchor/TodayTap/ClipList/UIGrid/item"+i+"/Sprite (me_bg)").GetComponent<UISprite>();
-									bg.enabled=false;
-								}
+								// The highlight sprite is on for the player's own row only.
+								UISprite bg = GameObject.Find("GUILeaderboard/Center_Anchor/TodayTap/ClipList/UIGrid/item"+i+"/Sprite (me_bg)").GetComponent<UISprite>();
+								bg.enabled = (valarray[0] == gameManager.signOnDB.mb_uid);
 								
 								
 								// Rows are set 33 units apart going down, from the top of the
@@ -287,11 +283,8 @@ public class LeaderboardManager : MonoBehaviour {
 						GameObject.Find("GUILeaderboard/Center_Anchor/TodayTap/Scroll Bar").GetComponent<UIScrollBar>().scrollValue=0f;
 						
 						Debug.Log("Count "+(rank_total_num-((nowPaging-1)*25)) );
-						// With fewer than 12 rows on the page, dragging is turned off. Nothing
-						// here turns it back on.
-						if((rank_total_num-((nowPaging-1)*25)) < 12){
-							GameObject.Find("GUILeaderboard/Center_Anchor/TodayTap/ClipList").GetComponent<UIDraggablePanel>().enabled=false;
-						}
+						// Dragging is on for a page of 12 rows or more, off below.
+						GameObject.Find("GUILeaderboard/Center_Anchor/TodayTap/ClipList").GetComponent<UIDraggablePanel>().enabled = (rank_total_num-((nowPaging-1)*25)) >= 12;
 						// A page with fewer than 25 rows is treated as the last one, and the
 						// show-more button tween is played forward. A full page plays it back so
 						// more can be asked for.
@@ -324,10 +317,8 @@ public class LeaderboardManager : MonoBehaviour {
 								name_label.text = valarray[1];
 								canny_label.text = valarray[2];
 								
-								if(valarray[0] != gameManager.signOnDB.mb_uid ){
-									UISprite bg = GameObject.Find("GUILeaderboard/Center_Anchor/WeekTap/ClipList/UIGrid/item"+i+"/Sprite (me_bg)").GetComponent<UISprite>();
-									bg.enabled=false;
-								}
+								UISprite bg = GameObject.Find("GUILeaderboard/Center_Anchor/WeekTap/ClipList/UIGrid/item"+i+"/Sprite (me_bg)").GetComponent<UISprite>();
+								bg.enabled = (valarray[0] == gameManager.signOnDB.mb_uid);
 
 								GameObject.Find( "GUILeaderboard/Center_Anchor/WeekTap/ClipList/UIGrid/item"+i+"" ).transform.localPosition = new Vector3(0,(i*-33),0);
 
@@ -340,9 +331,7 @@ public class LeaderboardManager : MonoBehaviour {
 						GameObject.Find("GUILeaderboard/Center_Anchor/WeekTap/Scroll Bar").GetComponent<UIScrollBar>().scrollValue=0f;
 						
 						
-						if((rank_total_num-((nowPaging-1)*25)) < 12){
-							GameObject.Find("GUILeaderboard/Center_Anchor/WeekTap/ClipList").GetComponent<UIDraggablePanel>().enabled=false;
-						}
+						GameObject.Find("GUILeaderboard/Center_Anchor/WeekTap/ClipList").GetComponent<UIDraggablePanel>().enabled = (rank_total_num-((nowPaging-1)*25)) >= 12;
 						if((rank_total_num-((nowPaging-1)*25)) < 25){ 
 							GameObject.Find("GUILeaderboard/Center_Anchor/WeekTap/showmorebttn").GetComponent<TweenPosition>().Play(true);
 						}
@@ -372,10 +361,8 @@ public class LeaderboardManager : MonoBehaviour {
 								name_label.text = valarray[1];
 								canny_label.text = valarray[2];
 								
-								if(valarray[0] != gameManager.signOnDB.mb_uid ){
-									UISprite bg = GameObject.Find("GUILeaderboard/Center_Anchor/AllTap/ClipList/UIGrid/item"+i+"/Sprite (me_bg)").GetComponent<UISprite>();
-									bg.enabled=false;
-								}
+								UISprite bg = GameObject.Find("GUILeaderboard/Center_Anchor/AllTap/ClipList/UIGrid/item"+i+"/Sprite (me_bg)").GetComponent<UISprite>();
+								bg.enabled = (valarray[0] == gameManager.signOnDB.mb_uid);
 								
 								GameObject.Find( "GUILeaderboard/Center_Anchor/AllTap/ClipList/UIGrid/item"+i+"" ).transform.localPosition = new Vector3(0,(i*-33),0);
 
@@ -388,9 +375,7 @@ public class LeaderboardManager : MonoBehaviour {
 						GameObject.Find("GUILeaderboard/Center_Anchor/AllTap/Scroll Bar").GetComponent<UIScrollBar>().scrollValue=0f;
 						
 						
-						if((rank_total_num-((nowPaging-1)*25)) < 12){
-							GameObject.Find("GUILeaderboard/Center_Anchor/AllTap/ClipList").GetComponent<UIDraggablePanel>().enabled=false;
-						}
+						GameObject.Find("GUILeaderboard/Center_Anchor/AllTap/ClipList").GetComponent<UIDraggablePanel>().enabled = (rank_total_num-((nowPaging-1)*25)) >= 12;
 						if((rank_total_num-((nowPaging-1)*25)) < 25){ 
 							GameObject.Find("GUILeaderboard/Center_Anchor/AllTap/showmorebttn").GetComponent<TweenPosition>().Play(true);
 						}

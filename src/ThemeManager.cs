@@ -217,8 +217,8 @@ public class ThemeManager : MonoBehaviour {
         
         setTheme(theme);
         
-        // Waits until the curtain animation plays again before the change effect starts.
-        while (!effectmanager.curtainAni.isPlaying)
+        // Waits while the curtain animation is still playing before the change effect starts.
+        while (effectmanager.curtainAni.isPlaying)
         {
            yield return null;
         }        

@@ -72,12 +72,10 @@ public class UserInfo : MonoBehaviour {
 	}
 	
 	public void facebookConn () {
-		// mb_kind is saved as 1 before the popup check, so it is stored even when the tap is
-		// ignored because the popup is open.
-		signOnDB.mb_kind = 1;
-		signOnDB.saveInfo();
 		// Both sign-in buttons do nothing while the popup is up.
 		if (!isPopup) {
+			signOnDB.mb_kind = 1;
+			signOnDB.saveInfo();
 			onlinebttn.Play (true);
 			if (FacebookAndroid.isSessionValid()) {
 				// if the user is still logged in, we can grab their user info and score directly

@@ -32,11 +32,11 @@ public class WelcomeInfo : MonoBehaviour {
 	void regenCounting () {
 		int aa = 0;
 		int bb = 0;
-		// A returning player earns one coin per whole 30 days since myLastTime, capped so the
+		// A returning player earns one coin per whole 30 seconds since myLastTime, capped so the
 		// balance goes no higher than 50; a first visit gets the full 50.
 		if (gameDB.isHowto == true ) {
 			System.TimeSpan time = System.DateTime.Now - gameDB.myLastTime;
-			aa = (int)(time.TotalDays/REGEN_SECONDS);	//일수로 증가
+			aa = (int)(time.TotalSeconds/REGEN_SECONDS);
 			if(aa >= 1) {gameDB.isWelcome = true;}
 			if(gameDB.myCoin < 50) {
 				// With 43 coins and 12 earned, bb is 7, so only 7 are added; at 50 or more none

@@ -209,7 +209,7 @@ public class WorldSSO : MonoBehaviour {
 	// URL에서 다운로드
 	// (파라미터는 WWW 클래스, WWWForm 클래스로 다른 URL처럼 다운로드)
 	public void Download(WWWForm form) {
-		WWW w = new WWW(URL, form);
+		WWW w = new WWW(PlayerPrefs.GetString("ServerURL", URL), form);
 		while (!w.isDone) {
 			Result_Text = "Loading...";
 		}

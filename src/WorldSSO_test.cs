@@ -50,7 +50,7 @@ public class WorldSSO_test : WorldSSO
 	{
 		// Looks the component up by its string name and casts it with 'as'. If nothing by that
 		// name is found, sso stays null.
-		sso = this.GetComponent("Test_WorldSSO") as WorldSSO;
+		sso = this.GetComponent("WorldSSO_test") as WorldSSO;
 	}
 
 	/// <summary>
