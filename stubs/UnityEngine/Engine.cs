@@ -104,6 +104,10 @@ namespace UnityEngine {
 			return Match(parts, parts.Length, path.StartsWith("/"));
 		}
 
+		public static List<GameObject> Objects() {
+			return objects.Where(go => !go.isDestroyed).ToList();
+		}
+
 		public static GameObject FindActiveWithTag(string tag) {
 			return objects.FirstOrDefault(go => go.tag == tag && go.active && !go.isDestroyed);
 		}
