@@ -45,7 +45,7 @@ public sealed class Game : IDisposable {
 			signOn.mb_kind = 1;
 			signOn.mb_uid = uid;
 			signOn.mb_nick = "Nick " + uid;
-			server.members[uid] = new Member { uid = uid, nick = signOn.mb_nick };
+			if (server != null) server.members[uid] = new Member { uid = uid, nick = signOn.mb_nick };
 		}
 		if (change != null) change(signOn);
 		signOn.saveInfo();
