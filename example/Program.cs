@@ -132,7 +132,7 @@ public static class Program {
 			Say("no button at " + path);
 			return;
 		}
-		button.OnClick();
+		Engine.Send(go, "OnClick");
 		Engine.Frame();
 	}
 

@@ -113,10 +113,12 @@ namespace UnityEngine {
 		}
 
 		public static void Send(GameObject target, string method, object value = null) {
+			StartPending();
 			target.SendMessage(method, value);
 		}
 
 		public static void Trigger(GameObject zone, string eventName, GameObject other) {
+			StartPending();
 			zone.SendMessage(eventName, other.GetComponent<Collider>());
 		}
 
@@ -124,6 +126,7 @@ namespace UnityEngine {
 			Collision col = new Collision();
 			col.relativeVelocity = new Vector3(0, speed, 0);
 			col.gameObject = other;
+			StartPending();
 			mover.SendMessage("OnCollisionEnter", col);
 		}
 
@@ -151,12 +154,7 @@ namespace UnityEngine {
 			frameCount++;
 			realTime += FrameSeconds;
 			gameTime += FrameSeconds * Time.timeScale;
-			foreach (MonoBehaviour script in Scripts()) {
-				if (!script.started && Alive(script)) {
-					script.started = true;
-					Call(script, "Start");
-				}
-			}
+			StartPending();
 			foreach (string step in new[] {"FixedUpdate", "Update"}) {
 				foreach (MonoBehaviour script in Scripts()) {
 					if (script.started && Alive(script)) Call(script, step);
@@ -189,6 +187,16 @@ namespace UnityEngine {
 			if (quitRequested) {
 				quitRequested = false;
 				Quit();
+			}
+		}
+
+		/// <summary>Start for scripts that have not had it; input reaches scripts only after their Start.</summary>
+		static void StartPending() {
+			foreach (MonoBehaviour script in Scripts()) {
+				if (!script.started && Alive(script)) {
+					script.started = true;
+					Call(script, "Start");
+				}
 			}
 		}
 
