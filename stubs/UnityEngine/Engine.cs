@@ -23,7 +23,6 @@ namespace UnityEngine {
 		internal static bool quitRequested;
 		internal static int frameCount;
 		internal static double gameTime;
-		internal static double realTime;
 
 		public static List<string> lines = new List<string>();
 		public static TextWriter output = Console.Out;
@@ -44,7 +43,7 @@ namespace UnityEngine {
 			pendingLoad = null;
 			quitRequested = hasQuit = false;
 			frameCount = 0;
-			gameTime = realTime = 0;
+			gameTime = 0;
 			Time.timeScale = 1;
 			Input.Clear();
 			Resources.cache.Clear();
@@ -152,7 +151,6 @@ namespace UnityEngine {
 
 		public static void Frame() {
 			frameCount++;
-			realTime += FrameSeconds;
 			gameTime += FrameSeconds * Time.timeScale;
 			StartPending();
 			foreach (string step in new[] {"FixedUpdate", "Update"}) {
