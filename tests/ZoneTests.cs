@@ -7,7 +7,7 @@ using Xunit;
 /// <summary>Job 10: coins into the goal, ring and out zones, combos and level up.</summary>
 public class ZoneTests {
 
-	static GameObject Drop(GameManager gm, CoinFactory.SORT sort, int index) {
+	static GameObject Drop(CoinFactory.SORT sort, int index) {
 		Game.Get<CoinFactory>().bonusDrop(sort, index, 1, false);
 		return Engine.Objects().Last(o => o.active && o.tag.StartsWith("Coin"));
 	}
@@ -45,7 +45,7 @@ public class ZoneTests {
 		using (new Game()) {
 			GameManager gm = Game.Play();
 			int coin = gm.gameDB.myCoin, gotchas = gm.gameDB.myGotcha;
-			GameObject dropped = Drop(gm, sort, index);
+			GameObject dropped = Drop(sort, index);
 			Assert.Equal(tag, dropped.tag);
 			Assert.Equal(1, Entry(field, entry));
 			Engine.Trigger(Game.At("ZoneGoal"), "OnTriggerExit", dropped);
@@ -62,7 +62,7 @@ public class ZoneTests {
 			GameManager gm = Game.Play();
 			Engine.Tap(0, 2);
 			foreach (int kind in new[] {0, 1, 3, 2, 4, 9}) {
-				Engine.Trigger(Game.At("ZoneGoal"), "OnTriggerExit", Drop(gm, CoinFactory.SORT.ItemCoin, kind));
+				Engine.Trigger(Game.At("ZoneGoal"), "OnTriggerExit", Drop(CoinFactory.SORT.ItemCoin, kind));
 			}
 			Engine.RunSeconds(2.1f);
 			Assert.Equal(new[] {DozerSlider.PushType.longer, DozerSlider.PushType.fast}, Game.Get<DozerSlider>().pushQueue.Take(2));
@@ -86,12 +86,12 @@ public class ZoneTests {
 			Engine.Tap(0, 2);
 			Engine.Trigger(Game.At("ZoneRing"), "OnTriggerEnter", Game.Active("CoinBasic")[0]);
 			Assert.True(Game.Traced("sound RingZone"));
-			Engine.Trigger(Game.At("ZoneRing"), "OnTriggerEnter", Drop(gm, CoinFactory.SORT.SilverCoin, 0));
+			Engine.Trigger(Game.At("ZoneRing"), "OnTriggerEnter", Drop(CoinFactory.SORT.SilverCoin, 0));
 			Engine.RunSeconds(2.1f);
 			Assert.Equal(10 + 14, gm.gameDB.myScore);
 			Assert.Equal(49 + 2 + 3, gm.gameDB.myCoin);
 			Assert.Equal(3, Game.Active("CoinBasic").Length);
-			GameObject exp = Drop(gm, CoinFactory.SORT.ExpCoin, 0);
+			GameObject exp = Drop(CoinFactory.SORT.ExpCoin, 0);
 			Engine.Trigger(Game.At("ZoneLeftOut"), "OnTriggerEnter", exp);
 			Engine.RunSeconds(1);
 			Assert.False(exp.active);
@@ -130,7 +130,7 @@ public class ZoneTests {
 	public void LevelUp_CarriesTheRestOverAndRewardsFiveSecondsLater() {
 		using (new Game()) {
 			GameManager gm = Game.Play();
-			Engine.Trigger(Game.At("ZoneRing"), "OnTriggerEnter", Drop(gm, CoinFactory.SORT.ExpCoin, 2));
+			Engine.Trigger(Game.At("ZoneRing"), "OnTriggerEnter", Drop(CoinFactory.SORT.ExpCoin, 2));
 			Assert.Equal(2, gm.gameDB.myLevel);
 			Assert.Equal(100, gm.gameDB.myGameScore);
 			Assert.Equal("50%", Game.Label("GUIGame/Left_Anchor/Panel/ProgressBar/LvPer"));
