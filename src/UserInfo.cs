@@ -76,6 +76,7 @@ public class UserInfo : MonoBehaviour {
 		if (!isPopup) {
 			signOnDB.mb_kind = 1;
 			signOnDB.saveInfo();
+			gameDB = new GameData(signOnDB.mb_kind);
 			onlinebttn.Play (true);
 			if (FacebookAndroid.isSessionValid()) {
 				// if the user is still logged in, we can grab their user info and score directly

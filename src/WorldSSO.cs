@@ -215,6 +215,7 @@ public class WorldSSO : MonoBehaviour {
 		}
 		if (w.error != null) {
 			Result_Text = w.error;
+			values.Clear();
 		} else {
 			Result_Text = w.text;
 			LoadXml(w, el_name); //순환 로직 돌리기

@@ -178,9 +178,14 @@ public class ScreenTests {
 
 	[Fact]
 	public void Disconnection_FailedServerCallShowsPopupAndClosingResumes() {
-		using (Game game = new Game()) {
+		using (Game game = new Game(true)) {
 			game.SignOn("m1");
-			Game.Play();
+			GameManager gm = Game.Play();
+			Assert.True(GameManager.isGamePlay);
+			// The server goes away after the scene's calls succeeded; the next save fails.
+			game.server.Stop();
+			gm.saveGameInfo(true);
+			Assert.False(GameManager.isGamePlay);
 			Assert.Equal(AnimationOrTween.Direction.Forward, Tween("GUIGame/Center_Anchor/Panel/disconnectPopup"));
 			Game.Click("MainManager", "disconnectPopupClose");
 			Assert.True(GameManager.isGamePlay);

@@ -60,11 +60,15 @@ public class StartTests {
 	[Fact]
 	public void FacebookSignIn_KnownMemberTakesServerValues() {
 		using (Game game = new Game(true)) {
-			game.SignOn("fb8");
+			// A guest with offline progress signs in on Facebook as a member the server knows.
+			game.SignOn();
+			Game.SaveGame(0, g => { g.myGotcha = 3; g.myLevel = 2; g.myScore = 107; });
 			game.server.members["fb8"] = new Member { uid = "fb8", nick = "Anna", theme = 14, canny = 77, coin = 3, level = 0, score = 120 };
 			FacebookSignIn("fb8");
 			GameData saved = new GameData(1);
 			Assert.Equal(new[] {14, 77, 3, 1, 120}, new[] {saved.myTheme, saved.myCoin, saved.myGotcha, saved.myLevel, saved.myScore});
+			GameData offline = new GameData(0);
+			Assert.Equal(new[] {3, 2, 107}, new[] {offline.myGotcha, offline.myLevel, offline.myScore});
 			Assert.Equal("ThemeSelect", Engine.currentScene);
 		}
 	}

@@ -22,7 +22,7 @@ public static class TwitterAndroid {
 
 public static class FlurryAndroid {
 	static void print(string call, params object[] args) {
-		Engine.Trace("flurry " + call + " " + string.Join(" | ", args.Select(a => a.ToString())));
+		Engine.Trace("flurry " + call + " " + string.Join(" | ", args.Select(a => a == null ? "null" : a.ToString())));
 	}
 
 	public static void onStartSession(string apiKey) { print("onStartSession", apiKey); }
