@@ -60,10 +60,10 @@ public static class Program {
 				Collide(words);
 				break;
 			case "gui":
-				Engine.ClickGui(rest);
+				if (!Engine.ClickGui(rest)) Say("no OnGUI button " + rest);
 				break;
 			case "type":
-				Engine.TypeGui(words[1], words.Length > 2 ? rest.Substring(words[1].Length + 1) : string.Empty);
+				if (!Engine.TypeGui(words[1], words.Length > 2 ? rest.Substring(words[1].Length + 1) : string.Empty)) Say("no OnGUI field " + words[1]);
 				break;
 			case "pause":
 				Engine.Pause();
@@ -161,7 +161,7 @@ public static class Program {
 		Engine.Trace("show " + path + ": active " + go.active + ", tag " + go.tag + ", position " + go.transform.position);
 		foreach (Component c in go.GetComponentsInChildren<Component>(true).Where(c => c.gameObject == go && !(c is Transform))) {
 			var state = c.GetType().GetMembers(BindingFlags.Instance | BindingFlags.Public)
-				.Where(m => (m is FieldInfo || m is PropertyInfo) && m.DeclaringType != typeof(UnityEngine.Object) && m.DeclaringType != typeof(Component) && m.DeclaringType != typeof(Behaviour) && !(m is PropertyInfo && ((PropertyInfo)m).GetIndexParameters().Length > 0))
+				.Where(m => (m is FieldInfo || m is PropertyInfo) && m.DeclaringType != typeof(UnityEngine.Object) && m.DeclaringType != typeof(Component) && !(m is PropertyInfo && ((PropertyInfo)m).GetIndexParameters().Length > 0))
 				.Select(m => m.Name + "=" + (m is FieldInfo ? ((FieldInfo)m).GetValue(c) : ((PropertyInfo)m).GetValue(c)));
 			Engine.Trace("  " + c.GetType().Name + " " + string.Join(", ", state));
 		}

@@ -46,7 +46,13 @@ public static class Scenes {
 			Add<ZoneLeftOut>();
 			Add<ZoneRightOut>();
 			Add<RingSensor>();
-			Add<Merge>();
+			// Merge combines the stage parts under it at start; their meshes are blank placeholders.
+			Transform merge = Add<Merge>().transform;
+			for (int i = 0; i < 2; i++) {
+				GameObject part = new GameObject("Stage" + i);
+				part.transform.parent = merge;
+				part.AddComponent<MeshFilter>().sharedMesh = new Mesh();
+			}
 			// EffectManager switches the first two emitters under Sparkle Rising.
 			GameObject sparkle = GameObject.Find("Coins/Sparkle Rising");
 			for (int i = 0; i < 2; i++) {

@@ -97,17 +97,16 @@ public class PartsTests {
 			Engine.LoadScene("DozerGame");
 			GameObject stage = Game.At("Merge");
 			for (int i = 0; i < 2; i++) {
-				GameObject part = new GameObject("part" + i);
-				part.transform.parent = stage.transform;
+				GameObject part = Game.At("Merge/Stage" + i);
 				part.transform.position = new Vector3(i, 0, 0);
-				part.AddComponent<MeshFilter>().sharedMesh.vertices.Add(new Vector3(0, 1, 0));
+				part.GetComponent<MeshFilter>().sharedMesh.vertices.Add(new Vector3(0, 1, 0));
 			}
 			Engine.RunFrames(1);
 			Mesh mesh = stage.GetComponent<MeshCollider>().sharedMesh;
 			Assert.Same(stage.GetComponent<MeshFilter>().mesh, mesh);
 			Assert.Equal(new[] {1f, 1f}, mesh.vertices.Select(v => v.y));
 			Assert.Equal(new[] {0f, 1f}, mesh.vertices.Select(v => v.x));
-			Assert.False(Game.At("Merge/part0").active);
+			Assert.False(Game.At("Merge/Stage0").active);
 			Assert.True(stage.active);
 		}
 	}

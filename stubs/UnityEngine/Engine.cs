@@ -87,14 +87,20 @@ namespace UnityEngine {
 			Frame();
 		}
 
-		public static void ClickGui(string text) {
+		/// <summary>Clicks the OnGUI button of that text for one frame; false when no button took it.</summary>
+		public static bool ClickGui(string text) {
 			guiClick = text;
 			Frame();
+			bool taken = guiClick == null;
+			guiClick = null;
+			return taken;
 		}
 
-		public static void TypeGui(string label, string text) {
+		/// <summary>Types into the OnGUI field of that label for one frame; false when none was drawn.</summary>
+		public static bool TypeGui(string label, string text) {
 			typed[label] = text;
 			Frame();
+			return !typed.Remove(label);
 		}
 
 		/// <summary>An object found by path without making anything; null when none matches.</summary>
@@ -171,7 +177,6 @@ namespace UnityEngine {
 			}
 			ProcessDestroyed();
 			Input.Clear();
-			guiClick = null;
 			if (pendingScene != null) {
 				string name = pendingScene;
 				pendingScene = null;

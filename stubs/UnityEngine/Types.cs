@@ -147,9 +147,9 @@ namespace UnityEngine {
 			set { generator = new System.Random(value); }
 		}
 
-		/// <summary>Integer range: max excluded.</summary>
+		/// <summary>Integer range: max excluded; with max below min, from min down to just above max.</summary>
 		public static int Range(int min, int max) {
-			return max <= min ? min : generator.Next(min, max);
+			return max < min ? min - generator.Next(0, min - max) : generator.Next(min, max);
 		}
 
 		/// <summary>Float range: the bounds may come in either order.</summary>
