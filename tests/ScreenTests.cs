@@ -180,11 +180,11 @@ public class ScreenTests {
 	public void Disconnection_FailedServerCallShowsPopupAndClosingResumes() {
 		using (Game game = new Game(true)) {
 			game.SignOn("m1");
-			GameManager gm = Game.Play();
+			Game.Play();
 			Assert.True(GameManager.isGamePlay);
 			// The server goes away after the scene's calls succeeded; the next save fails.
 			game.server.Stop();
-			gm.saveGameInfo(true);
+			Game.Click("GameManager", "saveGameInfo");
 			Assert.False(GameManager.isGamePlay);
 			Assert.Equal(AnimationOrTween.Direction.Forward, Tween("GUIGame/Center_Anchor/Panel/disconnectPopup"));
 			Game.Click("MainManager", "disconnectPopupClose");
