@@ -17,10 +17,10 @@ public class BallFactory : MonoBehaviour {
 	void OnDestroy()
 	{
 		if( effectmanager != null )
-			Destroy( effectmanager );
+			effectmanager = null;
 		
 		if( itemfactory != null )
-			Destroy( itemfactory );
+			itemfactory = null;
 		
 		if( balls != null )
 			balls = null;
@@ -88,28 +88,28 @@ public class BallFactory : MonoBehaviour {
 		for( int k=0; k<FILL_COUNT; k++ ) {
 			
 			// Integer Random.Range excludes its max, so rndValue is 0 to 99. After a theme change,
-			// below 3 gives unique, 4 to 9 gives rare and above 10 gives normal.
+			// below 3 gives unique, 3 to 9 gives rare and 10 or more gives normal.
 			rndValue = Random.Range( 0, 100 );
 			if( isThemeChange ) {
 				if( rndValue<3 ) {
 					// Sculpture
 					collectionType[k] = ItemFactory.TYPE.unique;
-				} else if( rndValue>3 && rndValue<10 ) {
+				} else if( rndValue>=3 && rndValue<10 ) {
 					// A special animal
 					collectionType[k] = ItemFactory.TYPE.rare;
-				} else if( rndValue>10 ) {
+				} else if( rndValue>=10 ) {
 					// Common animal
 					collectionType[k] = ItemFactory.TYPE.normal;
 				}
 			} else {
-				// A regular refill gives unique below 5, rare from 6 to 19 and normal above 20.
+				// A regular refill gives unique below 5, rare from 5 to 19 and normal from 20 up.
 				if( rndValue<5 ) {
 					// Sculpture
 					collectionType[k] = ItemFactory.TYPE.unique;
-				} else if( rndValue>5 && rndValue<20 ) {
+				} else if( rndValue>=5 && rndValue<20 ) {
 					// A special animal
 					collectionType[k] = ItemFactory.TYPE.rare;
-				} else if( rndValue>20 ) {
+				} else if( rndValue>=20 ) {
 					// Common animal
 					collectionType[k] = ItemFactory.TYPE.normal;
 				}

@@ -18,12 +18,12 @@ public class Coin : MonoBehaviour
     {
         if (effectmanager != null)
         {
-            Destroy(effectmanager);
+            effectmanager = null;
         }
         
         if(coinFactory != null)
         {
-            Destroy(coinFactory);
+            coinFactory = null;
         }
         
         Resources.UnloadUnusedAssets();

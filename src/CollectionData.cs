@@ -75,13 +75,15 @@ public class CollectionData
 			isOnOff = 1;
 			// All counts are still zero here, so each new file starts with 36 zero entries.
 			saveCollectionInfo();
-			
+		}
+		if(!File.Exists(Application.persistentDataPath + offline_filePath))
+		{
 			File.Create(Application.persistentDataPath + offline_filePath).Close();
 			isOnOff = 0;
 			saveCollectionInfo();
 		}
 		
-		// isOnOff has to be set again after the setup writes, which left it at 0.
+		// isOnOff has to be set again after the setup writes, which changed it.
 		isOnOff = ikind;
 		loadCollectionInfo();
 	}

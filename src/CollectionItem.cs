@@ -13,7 +13,7 @@ public class CollectionItem : MonoBehaviour {
     {
         if(effectmanager != null)
         {
-            Destroy(effectmanager);
+            effectmanager = null;
         }
         
         Resources.UnloadUnusedAssets();

@@ -39,10 +39,9 @@ public class CollectionManager : MonoBehaviour {
 		Resources.UnloadUnusedAssets();
 	}
 	void OnDestroy() {
-		// Destroying these also destroys the shared components when this screen goes away, and any
-		// other screen still using them loses them.
-		if (gameManager != null)			Destroy(gameManager);
-		if (gameUIManager != null)			Destroy(gameUIManager);
+		// Only the references are dropped: the shared components stay for the other screens.
+		if (gameManager != null)			gameManager = null;
+		if (gameUIManager != null)			gameUIManager = null;
 
 		Resources.UnloadUnusedAssets();
 	}

@@ -54,8 +54,8 @@ public class DozerSlider : MonoBehaviour {
 		// A push starts only when none is running; otherwise counter starts the next queued one
 		// after the current push ends.
 		if (!isPush){
-			doPush(pushQueue[0]);
 			isPush = true;
+			doPush(pushQueue[0]);
 		}
 		
 	}
@@ -63,6 +63,10 @@ public class DozerSlider : MonoBehaviour {
 	private void doPush(PushType pt){
 		transform.position = pos;
 		switch (pt){
+		case PushType.normal:
+			// A normal push has no move of its own: it ends at once and the next queued push runs.
+			StartCoroutine(counter(pt));
+			break;
 		case PushType.fast:
 			transform.position = pos;
 			iTween.MoveBy(gameObject, iTween.Hash("y", 0.6, "easeType", "linear", "loopType", "pingPong", "delay", 0, "time", 0.5));
@@ -80,6 +84,7 @@ public class DozerSlider : MonoBehaviour {
 		switch (pt){
 		case PushType.fast:
 			yield return new WaitForSeconds(15);
+			iTween.Stop(gameObject);
 			break;
 		case PushType.longer:
 			// Waits out the 1-second delay plus the 6-second sweep; the return move then takes 1 +

@@ -53,13 +53,13 @@ public class DozerWall : MonoBehaviour {
 	}
 	
 	public void setWall (int delayTime) {
-		startTime = Time.time;
-		// Each call extends the remaining time by delayTime and restarts the clock from now, so
+		// Each call extends the remaining time by delayTime; the clock runs from the first call, so
 		// calls while the wall is up add time rather than replace it.
 		stayTime = stayTime+delayTime;
-		// The wall is raised and the timer label slid in only on the first call; later calls just
-		// lengthen the stay.
+		// The wall is raised, the clock started and the timer label slid in only on the first call;
+		// later calls just lengthen the stay.
 		if (isWall == false) {
+			startTime = Time.time;
 			iTween.MoveBy (gameObject, iTween.Hash ("y", 2.5, "easeType", "linear", "loopType", "none",  "delay", 0,  "time", 3));
 			wallTimer.GetComponent<TweenPosition>().Play(false);
 			isWall = true;

@@ -327,6 +327,7 @@ public class EffectManager : MonoBehaviour {
 		}
 	}
 	IEnumerator dropExpShow (int expType) {
+		eff_exp.transform.position = new Vector3 (0.0f, 0.0f, 0.0f);
 		GameObject.Find("Effect/expPos/exp/exp 100/1 exp").GetComponent<MeshRenderer>().material = mat_exp[expType];
 		eff_exp.animation.Play();
 		while (eff_exp.animation.isPlaying) {

@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Xml;
 using System.IO;
 using System;
+using System.Globalization;
 
 /// <summary>
 /// Player progress for one mode: the offline file when isOnOff is 0, otherwise the other file.
@@ -39,14 +40,15 @@ public class GameData
 		isWelcome = false;
 		isHowto = false;
 		
-		// Both files are written when only the first one is missing. If the second one is missing
-		// on its own, loading it throws.
+		// Each file is written with these defaults when it is missing.
 		if(!File.Exists(Application.persistentDataPath + filePath))
 		{
 			File.Create(Application.persistentDataPath + filePath).Close();
 			isOnOff = 1;
 			saveGameInfo();
-			
+		}
+		if(!File.Exists(Application.persistentDataPath + offline_filePath))
+		{
 			File.Create(Application.persistentDataPath + offline_filePath).Close();
 			isOnOff = 0;
 			saveGameInfo();
@@ -116,9 +118,8 @@ public class GameData
 		dataNode 		= dataNode.NextSibling;
 		isHowto      	= XmlConvert.ToBoolean(dataNode.InnerText);
 		dataNode		= dataNode.NextSibling;
-		// The time text is written and read with the current culture, so it parses only where the
-		// culture matches the one that wrote it.
-		myLastTime		= Convert.ToDateTime(dataNode.InnerText);
+		// The time text is written and read with the invariant culture, whatever the device's.
+		myLastTime		= Convert.ToDateTime(dataNode.InnerText, CultureInfo.InvariantCulture);
 	}
 	
 	public void saveGameInfo ()
@@ -161,7 +162,7 @@ public class GameData
 		xw.WriteString( isHowto ? "1" : "0");
 		xw.WriteEndElement( );
 		xw.WriteStartElement("myLastTime");
-		xw.WriteString( myLastTime.ToString());
+		xw.WriteString( myLastTime.ToString(CultureInfo.InvariantCulture));
 		xw.WriteEndElement( );
 		
 		xw.WriteEndElement( );

@@ -33,7 +33,9 @@ public class ItemData
 			File.Create(Application.persistentDataPath + filePath).Close();
 			isOnOff = 1;
 			saveItemInfo();
-			
+		}
+		if(!File.Exists(Application.persistentDataPath + offline_filePath))
+		{
 			File.Create(Application.persistentDataPath + offline_filePath).Close();
 			isOnOff = 0;
 			saveItemInfo();

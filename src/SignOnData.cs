@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Xml;
 using System.IO;
 using System;
+using System.Globalization;
 
 /// <summary>
 /// Login, audio and reward settings kept in one file, with no mode split.
@@ -84,12 +85,12 @@ public class SignOnData
 		dataNode 	  = dataNode.NextSibling;
 		issound       = XmlConvert.ToBoolean(dataNode.InnerText);
 		dataNode	  = dataNode.NextSibling;
-		// Dates round-trip through ToString and Convert.ToDateTime with the current culture.
-		myLastTime	  = Convert.ToDateTime(dataNode.InnerText);
+		// Dates round-trip through ToString and Convert.ToDateTime with the invariant culture.
+		myLastTime	  = Convert.ToDateTime(dataNode.InnerText, CultureInfo.InvariantCulture);
 		dataNode	  = dataNode.NextSibling;
-		FacebookTime  = Convert.ToDateTime(dataNode.InnerText);
+		FacebookTime  = Convert.ToDateTime(dataNode.InnerText, CultureInfo.InvariantCulture);
 		dataNode	  = dataNode.NextSibling;
-		twitterTime   = Convert.ToDateTime(dataNode.InnerText);
+		twitterTime   = Convert.ToDateTime(dataNode.InnerText, CultureInfo.InvariantCulture);
 		dataNode	  = dataNode.NextSibling;
 		isreward      = XmlConvert.ToBoolean(dataNode.InnerText);
 	}
@@ -133,13 +134,13 @@ public class SignOnData
 		xw.WriteString( issound ? "1" : "0");
 		xw.WriteEndElement( );
 		xw.WriteStartElement("myLastTime");
-		xw.WriteString( myLastTime.ToString());
+		xw.WriteString( myLastTime.ToString(CultureInfo.InvariantCulture));
 		xw.WriteEndElement( );
 		xw.WriteStartElement("FacebookTime");
-		xw.WriteString( FacebookTime.ToString());
+		xw.WriteString( FacebookTime.ToString(CultureInfo.InvariantCulture));
 		xw.WriteEndElement( );
 		xw.WriteStartElement("twitterTime");
-		xw.WriteString( twitterTime.ToString());
+		xw.WriteString( twitterTime.ToString(CultureInfo.InvariantCulture));
 		xw.WriteEndElement( );
 		xw.WriteStartElement("isreward");
 		xw.WriteString( isreward ? "1" : "0");

@@ -105,6 +105,7 @@ public class UserInfo : MonoBehaviour {
 			signOnDB.facebooktoken =  FacebookAndroid.getAccessToken();
 		} else if (signOnDB.facebooktoken != FacebookAndroid.getAccessToken()) {
 			FacebookAndroid.extendAccessToken();
+			signOnDB.facebooktoken = FacebookAndroid.getAccessToken();
 		}
 		try {
 			var paramater = new Dictionary<string, object>();
@@ -220,7 +221,9 @@ public class UserInfo : MonoBehaviour {
 				builder.AppendFormat( "{0}: {1}\n", entry.Key, entry.Value );
 				//facebookname, mb_name, fbid, mb_uid
 				if("id" == entry.Key.ToString()) {
-					signOnDB.mb_email = entry.Value.ToString();
+					// The id stands in for the email only while none is known, so the email entry wins
+					// in any order.
+					if (string.Empty == signOnDB.mb_email) signOnDB.mb_email = entry.Value.ToString();
 					signOnDB.mb_uid = entry.Value.ToString();
 				} else if ("email" == entry.Key.ToString()) {
 					signOnDB.mb_email = entry.Value.ToString();

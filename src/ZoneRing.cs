@@ -20,6 +20,8 @@ public class ZoneRing : MonoBehaviour {
 		// Reward kind 2 fires on every entry, then sparks emit for half a second.
 		gameManager.triggerReward(2, col);
 		GetComponentInChildren<ParticleEmitter>().emit = true;
+		// A new entry restarts the half second, so an earlier timer does not cut its sparks short.
+		StopAllCoroutines();
 		StartCoroutine(sparkTime());
 	}
 	

@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Specialized;
+using System.Globalization;
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -76,7 +78,7 @@ public class DataTests {
 
 	[Fact]
 	public void SaveFiles_RoundTripOnlineAndOfflineApart() {
-		using (new Game()) {
+		using (Game game = new Game()) {
 			SignOnData signOn = new SignOnData();
 			signOn.mb_uid = "u5";
 			signOn.mb_kind = 1;
@@ -104,6 +106,32 @@ public class DataTests {
 			CollectionData collectionBack = new CollectionData(1);
 			Assert.Equal(new[] {4, 1}, new[] {collectionBack.arr_myItemCount[3, 1], collectionBack.arr_collectionItemCount[3]});
 			Assert.Equal(0, new CollectionData(0).arr_myItemCount[3, 1]);
+			// An offline file gone missing on its own is made anew with the starting values.
+			foreach (string file in new[] {"offlineGameData02.xml", "offlineItemData01.xml", "offlineCollectionData02.xml"}) File.Delete(Path.Combine(game.data, file));
+			Assert.Equal(50, new GameData(0).myCoin);
+			Assert.Equal(0, new ItemData(0).arr_myItemCoinCount[9]);
+			Assert.Equal(0, new CollectionData(0).arr_myItemCount[3, 1]);
+		}
+	}
+
+	[Fact]
+	public void SaveFiles_DatesReadBackUnderAnotherCulture() {
+		using (new Game()) {
+			CultureInfo culture = CultureInfo.CurrentCulture;
+			try {
+				CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+				SignOnData signOn = new SignOnData();
+				signOn.FacebookTime = new DateTime(2026, 12, 13, 14, 15, 16);
+				signOn.saveInfo();
+				Game.SaveGame(0, g => g.myLastTime = signOn.FacebookTime);
+				foreach (string name in new[] {"en-US", "de-DE"}) {
+					CultureInfo.CurrentCulture = new CultureInfo(name);
+					Assert.Equal(signOn.FacebookTime, new SignOnData().FacebookTime);
+					Assert.Equal(signOn.FacebookTime, new GameData(0).myLastTime);
+				}
+			} finally {
+				CultureInfo.CurrentCulture = culture;
+			}
 		}
 	}
 

@@ -21,6 +21,13 @@ public class PartsTests {
 			Engine.RunSeconds(11.2f);
 			Assert.Empty(slider.pushQueue);
 			Assert.False(slider.isPush);
+			// The fast push's back-and-forth ended with it, and a normal push ends at once.
+			float y = slider.transform.position.y;
+			Engine.RunSeconds(0.3f);
+			Assert.Equal(y, slider.transform.position.y);
+			slider.setPush(DozerSlider.PushType.normal);
+			Assert.False(slider.isPush);
+			Assert.Empty(slider.pushQueue);
 		}
 	}
 
@@ -41,6 +48,12 @@ public class PartsTests {
 			wall.setWall(20);
 			Engine.RunSeconds(21);
 			Assert.Equal(AnimationOrTween.Direction.Forward, Game.At("WallTimer").GetComponent<UITweener>().direction);
+			// A wall called again while up adds the new time to what is left.
+			wall.setWall(20);
+			Engine.RunSeconds(10);
+			wall.setWall(20);
+			Engine.RunFrames(1);
+			Assert.Equal("0:29", Game.Label("WallTimer"));
 		}
 	}
 
@@ -88,6 +101,12 @@ public class PartsTests {
 			Assert.Equal(10f, coin.GetComponent<Rigidbody>().velocity.y);
 			Engine.Collide(Game.Active("CollectionItem")[0], stage, 3);
 			Assert.Equal("sound BigAloneCoin", Engine.lines.Last());
+			// A coin or an item taken away leaves the shared effects and coin factory to the others.
+			UnityEngine.Object.Destroy(coin);
+			UnityEngine.Object.Destroy(Game.Active("CollectionItem")[0]);
+			Engine.RunFrames(1);
+			Assert.NotNull(Game.Get<EffectManager>());
+			Assert.NotNull(Game.Get<CoinFactory>());
 		}
 	}
 

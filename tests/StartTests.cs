@@ -1,5 +1,8 @@
 using System;
+using System.Collections;
 using System.Linq;
+using System.Reflection;
+using System.Text;
 using DozerServer;
 using UnityEngine;
 using Xunit;
@@ -54,6 +57,20 @@ public class StartTests {
 			Assert.Equal("Anna", game.server.members["fb7"].nick);
 			SignOnData signOn = new SignOnData();
 			Assert.Equal(new object[] {"fb7", "Anna", 1, true}, new object[] {signOn.mb_uid, signOn.mb_nick, signOn.mb_kind, signOn.isreward});
+		}
+	}
+
+	[Fact]
+	public void FacebookReply_KeepsTheEmailWhateverTheOrderOfItsEntries() {
+		using (new Game()) {
+			Engine.LoadScene("Login");
+			Engine.RunFrames(1);
+			UserInfo userInfo = Game.Get<UserInfo>();
+			MethodInfo addEntries = typeof(UserInfo).GetMethod("addHashtableToString", BindingFlags.Instance | BindingFlags.NonPublic);
+			addEntries.Invoke(userInfo, new object[] {new StringBuilder(), new Hashtable {{"email", "anna@mail.test"}}});
+			addEntries.Invoke(userInfo, new object[] {new StringBuilder(), new Hashtable {{"id", "fb6"}}});
+			SignOnData signOn = new SignOnData();
+			Assert.Equal(new[] {"fb6", "anna@mail.test"}, new[] {signOn.mb_uid, signOn.mb_email});
 		}
 	}
 

@@ -138,6 +138,9 @@ public class ZoneTests {
 			Engine.RunSeconds(6.2f);
 			Assert.Equal(60, gm.gameDB.myCoin);
 			Assert.Equal(2, Engine.Objects().Count(o => o.active && o.tag.StartsWith("CoinSilver")));
+			// The next exp coin's effect is shown in view too.
+			Engine.Trigger(Game.At("ZoneRing"), "OnTriggerEnter", Drop(CoinFactory.SORT.ExpCoin, 0));
+			Assert.Equal(0f, Game.At("Effect/expPos/exp").transform.position.y);
 		}
 	}
 }

@@ -166,7 +166,7 @@ namespace UnityEngine {
 			}
 			foreach (Coroutine co in coroutines.ToList()) {
 				if (co.owner.isDestroyed) co.done = true;
-				else if (co.Ready()) co.Step();
+				else if (!co.done && co.Ready()) co.Step();
 			}
 			coroutines.RemoveAll(co => co.done);
 			foreach (MonoBehaviour script in Scripts()) {

@@ -249,6 +249,12 @@ namespace UnityEngine {
 			if (!co.done) Engine.coroutines.Add(co);
 			return co;
 		}
+
+		public void StopAllCoroutines() {
+			foreach (Coroutine co in Engine.coroutines) {
+				if (co.owner == this) co.done = true;
+			}
+		}
 	}
 
 	public class Transform : Component {

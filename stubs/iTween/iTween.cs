@@ -1,7 +1,9 @@
 // Stand-in for the iTween animation library: Hash and MoveBy, moving an object by x/y/z over time
-// seconds after a delay, with loopType pingPong going back and forth until the object is destroyed.
+// seconds after a delay, with loopType pingPong going back and forth until the object is destroyed
+// or Stop ends the object's tweens.
 using System;
 using System.Collections;
+using System.Linq;
 using UnityEngine;
 
 public class iTween : MonoBehaviour {
@@ -17,6 +19,10 @@ public class iTween : MonoBehaviour {
 		bool pingPong = "pingPong".Equals(args["loopType"]);
 		iTween tween = target.AddComponent<iTween>();
 		tween.StartCoroutine(tween.move(by, Number(args, "time"), Number(args, "delay"), pingPong));
+	}
+
+	public static void Stop(GameObject target) {
+		foreach (iTween tween in target.components.OfType<iTween>()) Destroy(tween);
 	}
 
 	static float Number(Hashtable args, string key) {
